@@ -44,10 +44,11 @@ namespace UnityEngine
             Send("FixedUpdate");
             Physics2D.Step(seconds);
             Send("Update");
-            foreach (var coroutine in coroutines.Where(c => Time.time >= c.at || !Live().Contains(c.owner)).ToList())
+            List<Component> live = Live();
+            foreach (var coroutine in coroutines.Where(c => Time.time >= c.at || !live.Contains(c.owner)).ToList())
             {
                 coroutines.Remove(coroutine);
-                if (Live().Contains(coroutine.owner)) Resume(coroutine.owner, coroutine.routine);
+                if (live.Contains(coroutine.owner)) Resume(coroutine.owner, coroutine.routine);
             }
             foreach (var dead in doomed.Where(d => d.at <= Time.time).ToList())
             {
